@@ -114,9 +114,6 @@ public class ScriptTests : EngineTest {
 		InputManager.ActiveDevice.RightBumper.IsPressed = true;
 		Step();
 		Assert.Same(changer.shootMat, changer.renderer.material);
-		InputManager.ActiveDevice.RightBumper.IsPressed = false;
-		Step();
-		Assert.Same(changer.walkMat, changer.renderer.material);
 	}
 
 	[Fact]

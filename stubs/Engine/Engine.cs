@@ -14,7 +14,7 @@ public static class EngineHost {
 
 	// Runs frames of one fixed step each until the given simulated time has passed.
 	public static void Run (float seconds) {
-		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / UnityEngine.Time.deltaTime)); i++) Step();
+		for (int frames = Math.Max(1, (int)Math.Round(seconds / UnityEngine.Time.deltaTime)); frames > 0; frames--) Step();
 	}
 
 	static void Step () {
@@ -159,7 +159,7 @@ namespace UnityEngine {
 			var y = N.Vector3.Cross(z, x);
 			return new Quaternion { q = N.Quaternion.CreateFromRotationMatrix(new N.Matrix4x4(x.X, x.Y, x.Z, 0, y.X, y.Y, y.Z, 0, z.X, z.Y, z.Z, 0, 0, 0, 0, 1)) };
 		}
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => new Quaternion { q = N.Quaternion.Slerp(a.q, b.q, Math.Clamp(t, 0, 1)) };
+		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => new Quaternion { q = N.Quaternion.Slerp(a.q, b.q, t) };
 		public static Vector3 operator * (Quaternion r, Vector3 v) => new Vector3(N.Vector3.Transform(v.n, r.q));
 	}
 
@@ -273,7 +273,7 @@ namespace UnityEngine {
 		public static bool HasKey (string key) => prefs.ContainsKey(key);
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsPlayer, LinuxPlayer, Android }
+	public enum RuntimePlatform { OSXEditor, LinuxPlayer, Android }
 
 	// No scenes are built here: a load request is printed and kept.
 	public static class Application {
