@@ -211,6 +211,7 @@ namespace UnityEngine {
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) {
 			hit = default;
 			float nearest = float.MaxValue;
+			var o = origin.n;
 			var d = N.Vector3.Normalize(direction.n);
 			foreach (var box in GameObject.all.Where(g => g.activeSelf && (layerMask & 1 << g.layer) != 0).Select(g => g.GetComponent<BoxCollider>()).Where(b => b)) {
 				var low = box.transform.position.n - box.size.n / 2;
@@ -218,16 +219,16 @@ namespace UnityEngine {
 				float near = 0, far = maxDistance;
 				for (int i = 0; i < 3; i++) {
 					if (d[i] == 0) {
-						if (origin.n[i] < low[i] || origin.n[i] > high[i]) far = -1;
+						if (o[i] < low[i] || o[i] > high[i]) far = -1;
 						continue;
 					}
-					float t1 = (low[i] - origin.n[i]) / d[i], t2 = (high[i] - origin.n[i]) / d[i];
+					float t1 = (low[i] - o[i]) / d[i], t2 = (high[i] - o[i]) / d[i];
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				if (near <= far && near < nearest) {
 					nearest = near;
-					hit = new RaycastHit { point = new Vector3(origin.n + d * near), transform = box.transform };
+					hit = new RaycastHit { point = new Vector3(o + d * near), transform = box.transform };
 				}
 			}
 			return hit.transform != null;
