@@ -23,7 +23,7 @@ public class FloorMarker : MonoBehaviour {
         if (Physics.Raycast(transform.position, transform.forward, out hit, 100.0f, layerMask) && marker != null)
         {
             // It is lifted 0.1 units so the marker sits above the hit surface.
-            marker.position = (hit.point + new Vector3(0.0f, 0.1f, 0.0f));
+            marker.position = hit.point + new Vector3(0.0f, 0.1f, 0.0f);
         }
 
         layerMask = 1 << 5;
@@ -39,8 +39,8 @@ public class FloorMarker : MonoBehaviour {
 
             if (guimarker != null)
             {
-                guimarker.position = (hit.point + new Vector3(0, 0, -0.2f));
-                guimarker.LookAt((guimarker.transform.position + (hit.transform.forward * 10.0f)));
+                guimarker.position = hit.point + new Vector3(0, 0, -0.2f);
+                guimarker.LookAt(guimarker.position + hit.transform.forward * 10.0f);
             }
         }
         else
