@@ -4,8 +4,7 @@ public class FollowOrientation : MonoBehaviour {
 	public Transform toFollow;
 
 	void FixedUpdate () {
-		Vector3 direction;
-		direction = toFollow.position;
+		Vector3 direction = toFollow.position;
 	  // Y is flattened so the object only turns about the vertical axis.
 	  direction.y = this.transform.position.y;
 
