@@ -147,7 +147,7 @@ public class MenuController : MonoBehaviour {
 		//check for errors  
 		if (www.error == null)
 		{   
-			//sif success read the string  
+			//if success read the string  
 			Debug.Log("WWW Ok!: " + www.text);  
 			string globalplayers = string.Empty;
 			string globalscores = string.Empty;
